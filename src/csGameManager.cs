@@ -286,7 +286,7 @@ public class csGameManager : MonoBehaviour {
 		coinNoise = false;
 	}
 	
-	public void PlaySound(int id, float vol)
+	public void PlaySound(int id, float vol = 1.0f)
 	{
 		sfxSc.PlaySound(id, false, vol * csData.Inst.SfxVol);
 	}

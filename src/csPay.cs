@@ -31,8 +31,8 @@ public class csPay : MonoBehaviour
 		}
 		else
 		{
-			string title = Linguist.Inst.currentLanguage == Languages.Eng ? "ERROR" : "에러";
-			string msg = Linguist.Inst.currentLanguage == Languages.Eng ? "Product Purchase Failed" : "아이템 구입에 실패했습니다";
+			string title = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "ERROR" : "에러";
+			string msg = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "Product Purchase Failed" : "아이템 구입에 실패했습니다";
 			AndroidMessage.Create(title, msg);
 		}
 	}

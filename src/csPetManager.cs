@@ -28,34 +28,34 @@ public class csPetManager : MonoBehaviour {
 	}
 	private void DiplayPet(){
 		if(csData.Inst.GetBool(csWords.PET + 0)){
-			pet0Lbl.text = Linguist.Inst.currentLanguage == Languages.ENGLISH ?
+			pet0Lbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ?
 				"blue cat\r\nlevel up" : "파란 고양이\r\n레벨업" ;
 			pet0PriceLbl.text = this.LevelPrice(0).ToString();
 		}
 		else{
-			pet0Lbl.text = Linguist.Inst.currentLanguage == Languages.ENGLISH ? 
+			pet0Lbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? 
 				"blue cat\r\nadobt cat" : "파란 고양이\r\n고양이 입양하기" ;
 			pet0PriceLbl.text = this.pet0Price.ToString();
 		}
 		
 		if(csData.Inst.GetBool(csWords.PET + 1)){
-			pet1Lbl.text = Linguist.Inst.currentLanguage == Languages.ENGLISH ? 
+			pet1Lbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? 
 				"black cat\r\nlevel up" : "검은 고양이\r\n레벨업" ;
 			pet1PriceLbl.text = this.LevelPrice(1).ToString();
 		}
 		else{
-			pet1Lbl.text = Linguist.Inst.currentLanguage == Languages.ENGLISH ? 
+			pet1Lbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? 
 				"black cat\r\nadobt cat" : "검은 고양이\r\n고양이 입양하기" ;
 			pet1PriceLbl.text = this.pet1Price.ToString();
 		}
 		
 		if(csData.Inst.GetBool(csWords.PET + 2)){
-			pet2Lbl.text = Linguist.Inst.currentLanguage == Languages.ENGLISH ? 
+			pet2Lbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? 
 				"yellow cat\r\nlevel up" : "노란 고양이\r\n레벨업" ;
 			pet2PriceLbl.text = this.LevelPrice(2).ToString();
 		}
 		else{
-			pet2Lbl.text = Linguist.Inst.currentLanguage == Languages.ENGLISH ? 
+			pet2Lbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? 
 				"yellow cat\r\nadobt cat" : "노란 고양이\r\n고양이 입양하기" ;
 			pet2PriceLbl.text = this.pet2Price.ToString();
 		}
@@ -66,21 +66,21 @@ public class csPetManager : MonoBehaviour {
 	private string GetExplain(int id, int lvl){
 		switch(id){
 		case 0 : return 
-				Linguist.Inst.currentLanguage == Languages.ENGLISH ? "lv " + lvl + "       [FE2E2E]lv +1 -> atk +1%[-]\r\n" 
+				Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "lv " + lvl + "       [FE2E2E]lv +1 -> atk +1%[-]\r\n" 
 				+ (csData.Inst.Pet0Chance*100f) + "% chance to breathe fire when player attack\r\n"
 				+ "[FE2E2E]atk[-] " + (lvl + csData.Inst.Pet0Pwr) + " % of atk of player" 
 				: "레벨 " + lvl + "       [FE2E2E]레벨 +1 -> 공격력 +1%[-]\r\n" 
 				+ "용사 공격시 " + (csData.Inst.Pet0Chance*100f) + "% 확률로 화염을 뿜는다\r\n"
 				+ "[FE2E2E]공격력[-] 용사 공격력의 " + (lvl + csData.Inst.Pet0Pwr) + "%" ;
 		case 1 : return 
-				Linguist.Inst.currentLanguage == Languages.ENGLISH ? "lv " + lvl + "       [FE2E2E]lv +1 -> atk +1%[-]\r\n" 
+				Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "lv " + lvl + "       [FE2E2E]lv +1 -> atk +1%[-]\r\n" 
 				+ (csData.Inst.Pet1Chance*100f) + "% chance to breathe acid when player attack\r\n"
 				+ "[FE2E2E]atk[-] " + (lvl + csData.Inst.Pet1Pwr) + " % of atk of player" 
 				: "레벨 " + lvl + "       [FE2E2E]레벨 +1 -> 공격력 +1%[-]\r\n" 
 				+ "용사 공격시 " + (csData.Inst.Pet1Chance*100f) + "% 확률로 독을 뿜는다\r\n"
 				+ "[FE2E2E]공격력[-] 용사 공격력의 " + (lvl + csData.Inst.Pet1Pwr) + "%" ;
 		case 2 : return 
-				Linguist.Inst.currentLanguage == Languages.ENGLISH ? "lv " + lvl + "       [FE2E2E]lv +1 -> atk +1%[-]\r\n" 
+				Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "lv " + lvl + "       [FE2E2E]lv +1 -> atk +1%[-]\r\n" 
 				+ (csData.Inst.Pet2Chance*100f) + "% chance to scratch all the enemy when player attack\r\n"
 				+ "[FE2E2E]atk[-] " + (lvl + csData.Inst.Pet2Pwr) + " % of atk of player" 
 				: "레벨 " + lvl + "       [FE2E2E]레벨 +1 -> 공격력 +1%[-]\r\n" 
@@ -152,7 +152,7 @@ public class csPetManager : MonoBehaviour {
 			csData.Inst.Set(csWords.GEM, (int)csData.Inst.gem);
 
 			csData.Inst.Set(csWords.PET+id, true); 
-			pet0Lbl.text = Linguist.Inst.currentLanguage == Languages.ENGLISH ? 
+			pet0Lbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? 
 				"blue cat\r\nlevel up" : "파란 고양이\r\n레벨업" ;
 			pet0PriceLbl.text = LevelPrice(0).ToString();
 			break;
@@ -163,7 +163,7 @@ public class csPetManager : MonoBehaviour {
 			csData.Inst.Set(csWords.GEM, (int)csData.Inst.gem);
 
 			csData.Inst.Set(csWords.PET+id, true);
-			pet1Lbl.text = Linguist.Inst.currentLanguage == Languages.ENGLISH ? 
+			pet1Lbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? 
 				"black cat\r\nlevel up" : "검은 고양이\r\n레벨업" ;
 			pet1PriceLbl.text = LevelPrice(1).ToString();
 			break;
@@ -174,7 +174,7 @@ public class csPetManager : MonoBehaviour {
 			csData.Inst.Set(csWords.GEM, (int)csData.Inst.gem);
 
 			csData.Inst.Set(csWords.PET+id, true); 
-			pet2Lbl.text = Linguist.Inst.currentLanguage == Languages.ENGLISH ? 
+			pet2Lbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? 
 				"yellow cat\r\nlevel up" : "노란 고양이\r\n레벨업" ;
 			pet2PriceLbl.text = LevelPrice(2).ToString();
 			break;

@@ -29,7 +29,7 @@ public class csShopManager : MonoBehaviour {
 		
 		g0 = Mathf.RoundToInt(g1 * 0.07f);
 		
-		string w = Linguist.Inst.currentLanguage == Languages.ENGLISH ? " gold" : " 골드";
+		string w = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? " gold" : " 골드";
 		gemGoldLbl0.text = " " + g0 + w;
 		gemGoldLbl1.text = " " + g1 + w;
 		

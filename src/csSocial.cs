@@ -39,7 +39,7 @@ public class csSocial : MonoBehaviour {
 	}
 	
 	string GetTitleText(){
-		return (Linguist.Inst.currentLanguage == LANGUAGE.ENGLISH) ? "Share Noname Knight 3" : "노나메 용사 3 공유하기";
+		return (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? "Share Noname Knight 3" : "노나메 용사 3 공유하기";
 	}
 	
 	/// <summary>
@@ -51,7 +51,7 @@ public class csSocial : MonoBehaviour {
 		int p = csData.Inst.GetInt(csWords.HIGHEST);
 		
 		outputStr = 
-			(Linguist.Inst.currentLanguage == LANGUAGE.ENGLISH) ?
+			(Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ?
 			score.ToString() + " on #nonameknight3 My Best is " + p.ToString() :
 			score.ToString() + " #노나메용사3 나의 최고 기록은 " + p.ToString();
 		

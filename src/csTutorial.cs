@@ -33,7 +33,7 @@ public class csTutorial : MonoBehaviour {
     }
 
     void Start() {
-        if (Linguist.Inst.currentLanguage == SystemLanguage.English) {
+        if (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) {
             lbl0.text = "touchable object";
             lbl1.text = "gold, gem";
             lbl2.text = "gold, key";
@@ -46,7 +46,7 @@ public class csTutorial : MonoBehaviour {
         }
         // "\r\n" splits the explanation into lines in the label. Every language other than English
         // gets the Korean text.
-        explLbl.text = Linguist.Inst.currentLanguage == SystemLanguage.English
+        explLbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH
             ? "How to Level up player\r\nYou must level up head first because max level of body, arm, leg equals level of head"
             : "레벨업하는 방법에 대해서 알아보겠다냥\r\n몸, 팔, 다리의 레벨은 머리의 레벨을 넘을 수 없다냥\r\n이 때문이다냥 용사를 강하게 하려면 머리부터 키워야 한다냥";
     }
@@ -83,7 +83,7 @@ public class csTutorial : MonoBehaviour {
             // Step 23 stays put so Act can finish the tutorial.
             case 21:
                 actBtn.gameObject.SetActive(false);
-                explLbl.text = Linguist.Inst.currentLanguage == SystemLanguage.English ? "Let's learn about battle field" : "전투에 대해서 알아보자냥";
+                explLbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "Let's learn about battle field" : "전투에 대해서 알아보자냥";
                 tutNum++;
                 break;
             case 22:
@@ -146,7 +146,7 @@ public class csTutorial : MonoBehaviour {
                 csLobbyManager.Inst.DisplayCharaInfo();
                 csLobbyManager.Inst.ShowHead(level);
                 csLobbyManager.Inst.equipTapIconSpr.SetSprite(csLobbyManager.Inst.GetHeadSprite(level));
-                explLbl.text = Linguist.Inst.currentLanguage == SystemLanguage.English
+                explLbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH
                     ? "How to Level up magic\r\nmagic ignores DEF of enemy"
                     : "마법 레벨을 올려보겠다냥\r\n마법은 적의 방어력을 무시한다냥\r\n위기를 반전시킬 수 있는 강력한 도구이다냥";
                 toContinue.SetActive(true);
@@ -228,7 +228,7 @@ public class csTutorial : MonoBehaviour {
                 csData.Inst.Set(csWords.LEVEL_SKILL + 1, level);
                 csLobbyManager.Inst.ShowUpgradeInfo(1, level);
                 csLobbyManager.Inst.DisplayCharaInfo();
-                explLbl.text = Linguist.Inst.currentLanguage == SystemLanguage.English
+                explLbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH
                     ? "How to equip berserker skill\r\nberserker skill can be triggered with full gauge"
                     : "버서커 스킬을 장착해보자냥\r\n버서커 스킬은 일정 게이지가 차면 발동시킬 수 있다냥\r\n적절한 타이밍에 발동시켜서 전투에 도움을 주라냥";
                 toContinue.SetActive(true);
@@ -277,7 +277,7 @@ public class csTutorial : MonoBehaviour {
             case 21:
                 actBtn.gameObject.SetActive(false);
                 explLbl.text =
-                    Linguist.Inst.currentLanguage == SystemLanguage.English ? "You can see overall information about knight when click the i button" : "i를 누르면 용사의 전체적인 정보를 볼 수 있다냥";
+                    Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "You can see overall information about knight when click the i button" : "i를 누르면 용사의 전체적인 정보를 볼 수 있다냥";
                 toContinue.SetActive(true);
                 break;
             // Saves the flag before leaving for battle, so an interrupted battle does not restart

@@ -35,6 +35,7 @@ public class csApp42 : MonoBehaviour {
 
 		if(testPack != right)
 			isGajja = true;
+		isCheckComplete = true;
 
 	}
 

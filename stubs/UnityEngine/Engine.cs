@@ -216,6 +216,7 @@ namespace UnityEngine
 					if(go.tf.parent == null && !go.keep) Destroy(go);
 				Application.loadedLevel = index;
 				Application.loadedLevelName = scenes[index].Key;
+				Log("scene: " + scenes[index].Key);
 			}
 			HashSet<GameObject> survivors = new HashSet<GameObject>(objects);
 			building = true;

@@ -1,0 +1,11 @@
+using UnityEngine;
+using static Build;
+
+static partial class Scenes
+{
+	static void Battle()
+	{
+		Data();
+		Cameras();
+	}
+}

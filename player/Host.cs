@@ -25,10 +25,15 @@ public static class Host
 		Print();
 	}
 
+	/// <summary>Runs the frames of that many seconds, printing what changed after each.</summary>
 	public static void Frames(float seconds)
 	{
 		int count = Math.Max(1, (int)Math.Round(seconds * 30f));
-		for(int i = 0; i < count && !Engine.quit; i++) Engine.Frame();
+		for(int i = 0; i < count && !Engine.quit; i++)
+		{
+			Engine.Frame();
+			Print();
+		}
 	}
 
 	/// <summary>Runs one command, then a frame, then prints what changed.</summary>
@@ -40,7 +45,6 @@ public static class Host
 		{
 		case "wait":
 			Frames(float.Parse(words[1], CultureInfo.InvariantCulture));
-			Print();
 			return;
 		case "click":
 			Click(words[1], words.Skip(2).ToArray());

@@ -50,6 +50,7 @@ static class Play
 	public static void Do(params string[] commands)
 	{
 		foreach(string c in commands) Host.Do(c);
+		Assert.Empty(Engine.errors);
 	}
 
 	public static T Get<T>() where T : UnityEngine.Object { return UnityEngine.Object.FindObjectOfType<T>(); }

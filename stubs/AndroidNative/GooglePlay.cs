@@ -81,19 +81,24 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 public enum AN_PlusBtnSize { SIZE_SMALL, SIZE_MEDIUM, SIZE_TALL, SIZE_STANDARD }
 public enum AN_PlusBtnAnnotation { ANNOTATION_NONE, ANNOTATION_BUBBLE, ANNOTATION_INLINE }
 
+/// <summary>A native +1 button over the game, one per link; it outlives the scene that showed it.</summary>
 public class AN_PlusButton
 {
-	public bool IsShowed;
-	public AN_PlusButton(string url, AN_PlusBtnSize size, AN_PlusBtnAnnotation annotation) {}
+	static HashSet<string> shown = new HashSet<string>();
+	static AN_PlusButton() { Engine.OnReset += () => shown.Clear(); }
+	string url;
+
+	public AN_PlusButton(string url, AN_PlusBtnSize size, AN_PlusBtnAnnotation annotation) { this.url = url; }
+	public bool IsShowed { get { return shown.Contains(url); } }
 	public void SetGravity(TextAnchor gravity) {}
 	public void Show()
 	{
-		IsShowed = true;
+		shown.Add(url);
 		Engine.Log("+1 button shown");
 	}
 	public void Hide()
 	{
-		IsShowed = false;
+		shown.Remove(url);
 		Engine.Log("+1 button hidden");
 	}
 }

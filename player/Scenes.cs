@@ -205,5 +205,12 @@ static partial class Scenes
 	{
 		csInventory inventory = New<csInventory>("InventoryPanel", panel);
 		inventory.explainLabel = Label("ItemExplain", inventory.gameObject);
+		inventory.costLabel = Label("UpgradeCost", inventory.gameObject);
+		inventory.items = new tk2dSprite[7];
+		for(int i = 0; i < 7; i++)
+		{
+			inventory.items[i] = Sprite((i + 1).ToString(), inventory.gameObject);
+			inventory.items[i].gameObject.SetActive(false);
+		}
 	}
 }

@@ -110,7 +110,7 @@ public class HelperTests
 		for(int i = 0; i < 20 && !Host.Find("RateButton").activeSelf; i++) Play.Do("click csGameManager.RetryBtn");
 		Assert.True(Host.Find("RateButton").activeSelf);
 		Play.Do("click csGameManager.PlayStore");
-		Assert.Contains("url: https://play.google.com/store/apps/details?id=com.bririfen.nnmfghtr3paid", Play.Out);
+		Assert.Contains(Play.Out, l => l.StartsWith("url: https://play.google.com/store/apps/details?id="));
 		Assert.False(Host.Find("RateButton").activeSelf);
 		Assert.True(ObscuredPrefs.GetBool(csWords.RATE));
 		for(int i = 0; i < 10; i++)

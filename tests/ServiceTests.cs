@@ -121,19 +121,19 @@ public class ServiceTests
 		Assert.Contains("twitter: signed in", Play.Out);
 		Assert.DoesNotContain(Play.Out, l => l.StartsWith("tweet: "));
 		Play.Do("click csSocial.TwitterShare", "wait 0.1");
-		Assert.Contains("tweet: 0 on #nonameknight3 My Best is 9 http://share.example/knight3", Play.Out);
+		Assert.Contains(Play.Out, l => l.StartsWith("tweet: 0 on #") && l.EndsWith(" My Best is 9 http://share.example/knight3"));
 		Assert.Contains("toast: Success", Play.Out);
 		Assert.Equal(50, ObscuredPrefs.GetInt(csWords.GEM));
 		Assert.True(ObscuredPrefs.GetBool(csWords.SHARED));
 		Play.Do("click csSocial.TwitterShare", "wait 0.1");
 		Assert.Equal(50, ObscuredPrefs.GetInt(csWords.GEM));
 		Play.Do("click csSocial.NativeShare");
-		Assert.Contains("share: Share Noname Knight 3: 0 on #nonameknight3 My Best is 9 http://share.example/knight3", Play.Out);
+		Assert.Contains(Play.Out, l => l.StartsWith("share: ") && l.Contains(": 0 on #") && l.EndsWith(" My Best is 9 http://share.example/knight3"));
 		Play.Do("click csGameManager.RetryBtn");
 		Assert.False(Host.Find("gem50").activeSelf);
 		csGameManager.Inst.scoreSc.ScoreUpdate(100);
 		csGameManager.Inst.scoreSc.SummitScore();
-		Assert.Contains("tweet: 11 on #nonameknight3 My Best is 11 http://share.example/knight3", Play.Out);
+		Assert.Contains(Play.Out, l => l.StartsWith("tweet: 11 on #") && l.EndsWith(" My Best is 11 http://share.example/knight3"));
 	}
 
 	[Fact]

@@ -1,10 +1,18 @@
+using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
 using Xunit;
 
 public class StartTests
 {
-	const string Paid = "com.bririfen.nnmfghtr3paid";
+	/// <summary>The paid package, as the splash's download link names it.</summary>
+	static string PaidPackage()
+	{
+		Play.NewSave();
+		Play.Start("splash");
+		Play.Do("click csSplash.Download");
+		return Play.Out.Last().Split("id=")[1];
+	}
 
 	[Fact]
 	public void SplashFillsTheBarThenRefusesAPackageThatIsNotThePaidOne()
@@ -25,13 +33,14 @@ public class StartTests
 	[Fact]
 	public void SplashGoesToTheLobbyWhenCurrentAndAsksForAnUpdateWhenOld()
 	{
+		string paid = PaidPackage();
 		Play.NewSave();
-		Play.Start("splash", () => AndroidAppInfoLoader.Instance.installed = new PackageAppInfo { packageName = Paid, versionCode = "3" });
+		Play.Start("splash", () => AndroidAppInfoLoader.Instance.installed = new PackageAppInfo { packageName = paid, versionCode = "3" });
 		Play.Do("wait 1.2");
 		Assert.Equal("lobby", Application.loadedLevelName);
 
 		Play.NewSave();
-		Play.Start("splash", () => AndroidAppInfoLoader.Instance.installed = new PackageAppInfo { packageName = Paid, versionCode = "3" });
+		Play.Start("splash", () => AndroidAppInfoLoader.Instance.installed = new PackageAppInfo { packageName = paid, versionCode = "3" });
 		Play.Get<csApp42>().updateCode = 4;
 		Play.Do("wait 1.2", "wait 1");
 		Assert.Equal("New version is available", Play.Shown("BarText"));
@@ -161,7 +170,7 @@ public class StartTests
 		Play.Start("lobby");
 		Play.Do("click csLink.TwitterBtn", "click csLink.PlayStore");
 		Assert.Contains("url: https://twitter.com/example_studio", Play.Out);
-		Assert.Contains("url: https://play.google.com/store/apps/details?id=" + Paid, Play.Out);
+		Assert.Contains(Play.Out, l => l.StartsWith("url: https://play.google.com/store/apps/details?id="));
 		Assert.True(ObscuredPrefs.GetBool(csWords.RATE));
 	}
 

@@ -65,31 +65,17 @@ public class LeanTween
 	}
 
 	public static LTDescr moveLocal(GameObject go, Vector3 to, float time) { return Local(go, to, time); }
-	public static LTDescr moveLocalX(GameObject go, float x, float time)
+	static Vector3 With(Vector3 v, float? x, float? y)
 	{
-		Vector3 to = go.transform.localPosition;
-		to.x = x;
-		return Local(go, to, time);
+		if(x.HasValue) v.x = x.Value;
+		if(y.HasValue) v.y = y.Value;
+		return v;
 	}
-	public static LTDescr moveLocalY(GameObject go, float y, float time)
-	{
-		Vector3 to = go.transform.localPosition;
-		to.y = y;
-		return Local(go, to, time);
-	}
+	public static LTDescr moveLocalX(GameObject go, float x, float time) { return Local(go, With(go.transform.localPosition, x, null), time); }
+	public static LTDescr moveLocalY(GameObject go, float y, float time) { return Local(go, With(go.transform.localPosition, null, y), time); }
 	public static LTDescr move(GameObject go, Vector3 to, float time) { return World(go, to, time); }
-	public static LTDescr moveX(GameObject go, float x, float time)
-	{
-		Vector3 to = go.transform.position;
-		to.x = x;
-		return World(go, to, time);
-	}
-	public static LTDescr moveY(GameObject go, float y, float time)
-	{
-		Vector3 to = go.transform.position;
-		to.y = y;
-		return World(go, to, time);
-	}
+	public static LTDescr moveX(GameObject go, float x, float time) { return World(go, With(go.transform.position, x, null), time); }
+	public static LTDescr moveY(GameObject go, float y, float time) { return World(go, With(go.transform.position, null, y), time); }
 	public static LTDescr rotateZ(GameObject go, float z, float time)
 	{
 		Transform tf = go.transform;

@@ -25,7 +25,7 @@ namespace UnityEngine
 		public override int GetHashCode() { return base.GetHashCode(); }
 
 		public static Object Instantiate(Object original) { return Engine.Clone(original); }
-		public static void Destroy(Object obj) { Engine.Destroy(obj is Component c ? c.gameObject : obj as GameObject); }
+		public static void Destroy(Object obj) { Engine.Destroy(obj as GameObject); }
 		public static void DontDestroyOnLoad(Object obj)
 		{
 			GameObject go = obj is Component c ? c.gameObject : obj as GameObject;
@@ -62,7 +62,6 @@ namespace UnityEngine
 		}
 		public override string name { get { return nm; } set { nm = value; } }
 		public Transform transform { get { return tf; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy
 		{

@@ -103,7 +103,7 @@ namespace UnityEngine
 					{
 						mb.awoken = true;
 						Call(mb, "Awake");
-						if(!go.activeInHierarchy) continue;
+						if(!go.activeInHierarchy || mb.enabledState) continue;
 					}
 					mb.enabledState = true;
 					Call(mb, "OnEnable");

@@ -13,7 +13,7 @@ public class csInventory : MonoBehaviour {
 	}
 	public UILabel explainLabel;
 	public UILabel costLabel;
-	//아이템 칸, 이름은 아이템 번호 (1부터)
+	// The item slots, named by item id from 1.
 	public tk2dSprite[] items;
 
 	void Awake(){

@@ -61,8 +61,4 @@ static class Play
 		string line = Out.LastOrDefault(l => l.StartsWith(label + ": "));
 		return line == null ? null : line.Substring(label.Length + 2);
 	}
-
-	public static bool Printed(string line) { return Out.Contains(line); }
-
-	public static string Text(string objectName) { return Host.Find(objectName).GetComponent<UILabel>().text; }
 }

@@ -35,7 +35,7 @@ namespace UnityEngine
 		public static T FindObjectOfType<T>() where T : Object { return FindObjectOfType(typeof(T)) as T; }
 		public static Object FindObjectOfType(Type type)
 		{
-			foreach(GameObject go in Engine.objects.ToArray())
+			foreach(GameObject go in Engine.Objects)
 				if(go.activeInHierarchy)
 					foreach(Component c in go.comps)
 						if(type.IsInstanceOfType(c)) return c;
@@ -103,7 +103,7 @@ namespace UnityEngine
 
 		public static GameObject Find(string name)
 		{
-			return Engine.objects.ToArray().FirstOrDefault(go => go.name == name && go.activeInHierarchy);
+			return Engine.Objects.FirstOrDefault(go => go.name == name && go.activeInHierarchy);
 		}
 
 		public void SendMessage(string method) { SendMessage(method, null, SendMessageOptions.RequireReceiver); }

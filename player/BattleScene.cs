@@ -47,6 +47,7 @@ static partial class Scenes
 	static GameObject Enemy(string name, GameObject parent, bool boss)
 	{
 		GameObject go = Template(name, parent);
+		go.transform.localEulerAngles = Vector3.up * 180f; // the prefabs face the knight
 		go.AddComponent<csStat>();
 		Animator ani = go.AddComponent<Animator>();
 		ani.AddEvent("ATTACK", 0.3f, "Swing");

@@ -9,7 +9,7 @@ using UnityEngine;
 
 public static class Host
 {
-	static Dictionary<UILabel, string> shown = new Dictionary<UILabel, string>();
+	static Dictionary<Component, string> shown = new Dictionary<Component, string>();
 
 	/// <summary>A fresh engine with the scene built and its first frame run.</summary>
 	public static void Start(string sceneName, Action setup = null)
@@ -41,6 +41,7 @@ public static class Host
 	{
 		string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 		if(words.Length == 0) return;
+		if(words[0] != "wait") Engine.RunStarts();
 		switch(words[0])
 		{
 		case "wait":
@@ -90,18 +91,25 @@ public static class Host
 		return Engine.Objects.Where(go => go.name == name).OrderBy(go => go.activeInHierarchy ? 0 : 1).FirstOrDefault();
 	}
 
-	/// <summary>Prints each shown label whose text changed (the engine prints each scene loaded).</summary>
+	/// <summary>Prints each shown label whose text and each shown sprite whose name changed (the engine prints each scene loaded).</summary>
 	public static void Print()
 	{
 		foreach(GameObject go in Engine.Objects)
 		{
 			UILabel label = go.GetComponent<UILabel>();
-			if(label == null) continue;
-			string text = go.activeInHierarchy ? NGUIText.StripSymbols(label.text).Replace("\r\n", " / ").Replace("\n", " / ") : null;
-			string before;
-			shown.TryGetValue(label, out before);
-			shown[label] = text;
-			if(text != null && text != before && text != "") Engine.Log(go.name + ": " + text);
+			if(label != null) Show(label, () => NGUIText.StripSymbols(label.text).Replace("\r\n", " / ").Replace("\n", " / "));
+			tk2dSprite sprite = go.GetComponent<tk2dSprite>();
+			if(sprite != null) Show(sprite, () => sprite.spriteName);
+			UISprite uiSprite = go.GetComponent<UISprite>();
+			if(uiSprite != null) Show(uiSprite, () => uiSprite.spriteName);
 		}
+	}
+	static void Show(Component c, Func<string> read)
+	{
+		string text = c.gameObject.activeInHierarchy ? read() : null;
+		string before;
+		shown.TryGetValue(c, out before);
+		shown[c] = text;
+		if(text != null && text != before && text != "") Engine.Log(c.name + ": " + text);
 	}
 }

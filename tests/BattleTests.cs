@@ -15,11 +15,13 @@ public class BattleTests
 		Play.Do("tap " + p.x + " " + p.y);
 	}
 	static csPlayer Knight { get { return Play.Get<csPlayer>(); } }
+	/// <summary>A knight with upgraded parts, who holds out against whole waves.</summary>
+	static void Upgraded() { Play.Saved(csWords.LEVEL_TORSO, 10, csWords.LEVEL_LEG, 10, csWords.LEVEL_ARM, 5); }
 
 	[Fact]
 	public void TapToStartRunsThroughWavesOfCombatAndSavesProgress()
 	{
-		Play.Saved();
+		Upgraded();
 		Play.Start("battle");
 		float x = Knight.transform.position.x;
 		Play.Do("click csGameManager.TapToStart");
@@ -27,7 +29,7 @@ public class BattleTests
 		Assert.Equal(10, csGameManager.Inst.enemyList.size);
 		Assert.Equal("1 wave", Play.Shown("Wave"));
 		Play.Do("wait 45");
-		Assert.True(Knight.transform.position.x > x + 10f);
+		Assert.True(Knight.transform.position.x > x + 5f);
 		Assert.NotEmpty(Active("Floor(Clone)"));
 		Assert.True(csSpawnManager.Inst.wave >= 2);
 		Assert.Contains(Play.Out, l => l.StartsWith("Damage(Clone): critical "));
@@ -36,6 +38,27 @@ public class BattleTests
 		Assert.True(ObscuredPrefs.GetInt(csWords.GOLD) > 0);
 		Assert.Equal(csGameManager.Inst.scoreSc.GetScore().ToString(), Play.Shown("Score"));
 		Assert.NotEqual("0", Play.Shown("Gold"));
+	}
+
+	[Fact]
+	public void EnemiesWalkAtTheKnightAndHisHitsPushThemBack()
+	{
+		Play.Saved();
+		Play.Start("battle");
+		Play.Do("click csGameManager.TapToStart");
+		csEnemy enemy = csGameManager.Inst.enemyList[0];
+		float x = enemy.chTf.position.x;
+		Play.Do("wait 1.5");
+		Assert.True(enemy.chTf.position.x < x);
+		bool pushed = false;
+		for(int i = 0; i < 150 && !pushed; i++)
+		{
+			float knight = Knight.chTf.position.x;
+			var before = csGameManager.Inst.enemyList.ToDictionary(e => e, e => e.chTf.position.x);
+			Play.Do("wait 0.01");
+			pushed = Knight.chTf.position.x <= knight && csGameManager.Inst.enemyList.Any(e => before.ContainsKey(e) && e.chTf.position.x > before[e]);
+		}
+		Assert.True(pushed);
 	}
 
 	[Fact]
@@ -54,7 +77,7 @@ public class BattleTests
 	[Fact]
 	public void TapsBreakBarrelsOpenChestsWithKeysAndShakeTorches()
 	{
-		Play.Saved();
+		Upgraded();
 		Play.Start("battle");
 		Play.Do("click csGameManager.TapToStart");
 		Tap(Active("Chest")[0]);
@@ -72,7 +95,7 @@ public class BattleTests
 		Assert.Equal("0", Play.Shown("Keys"));
 		Assert.True(Play.Shown("HpPotions") == "4" || Play.Shown("SpPotions") == "4");
 
-		Play.Do("wait 8");
+		Play.Do("wait 60");
 		GameObject torch = Active("Torch").First(t => t.transform.parent.name == "Floor(Clone)");
 		long gold = csGameManager.Inst.acquiredGold;
 		Tap(torch);
@@ -199,9 +222,10 @@ public class BattleTests
 		Play.Do("click csGameManager.ResumeBtn", "wait 1");
 		Assert.True(Knight.transform.position.x > x);
 		csPlayer before = Knight;
-		Play.Do("click csGameManager.RetryBtn");
+		Play.Do("click csGameManager.RetryBtn", "click csGameManager.TapToStart", "wait 1");
 		Assert.Equal("battle", Application.loadedLevelName);
 		Assert.NotSame(before, Knight);
+		Assert.Equal("1 wave", Play.Shown("Wave"));
 		Play.Do("click csGameManager.MainBtn", "wait 0.2");
 		Assert.Equal("lobby", Application.loadedLevelName);
 

@@ -25,7 +25,10 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 			get
 			{
 				if(values == null)
-					values = File.Exists(FilePath) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath)) : new Dictionary<string, string>();
+				{
+					string text = File.Exists(FilePath) ? File.ReadAllText(FilePath) : "";
+					values = text.Trim() == "" ? new Dictionary<string, string>() : JsonSerializer.Deserialize<Dictionary<string, string>>(text);
+				}
 				return values;
 			}
 		}

@@ -49,7 +49,11 @@ namespace com.shephertz.app42.paas.sdk.csharp.storage
 		{
 			get { return Environment.GetEnvironmentVariable("APP42_STORE") ?? Path.Combine(Path.GetTempPath(), "app42-store.json"); }
 		}
-		static JsonArray Load() { return File.Exists(FilePath) ? (JsonArray)JsonNode.Parse(File.ReadAllText(FilePath)) : new JsonArray(); }
+		static JsonArray Load()
+		{
+			string text = File.Exists(FilePath) ? File.ReadAllText(FilePath) : "";
+			return text.Trim() == "" ? new JsonArray() : (JsonArray)JsonNode.Parse(text);
+		}
 		static bool In(JsonNode d, string db, string collection) { return (string)d["db"] == db && (string)d["collection"] == collection; }
 
 		public void FindDocumentByKeyValue(string db, string collection, string key, string value, App42CallBack callBack)

@@ -1,5 +1,6 @@
 // Stand-in for the NGUI interface library: labels, sprites, input boxes, toggles, the root, the
-// UI camera, its text helper and its list type. The host prints the labels' text changes.
+// UI camera, its text helper and its list type. The host prints the labels' text and
+// the sprites' name changes.
 using System.Collections;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;

@@ -181,7 +181,7 @@ namespace UnityEngine
 				LoadNow(load.Key, load.Value);
 			}
 		}
-		static void RunStarts()
+		internal static void RunStarts()
 		{
 			while(startQueue.Count > 0)
 			{

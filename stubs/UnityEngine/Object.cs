@@ -174,7 +174,14 @@ namespace UnityEngine
 			return t;
 		}
 		public Transform FindChild(string path) { return Find(path); }
-		public void Translate(Vector3 v) { localPosition += v; }
+		/// <summary>Moves along the object's own axes: only the turn about y, the one the scripts use.</summary>
+		public void Translate(Vector3 v)
+		{
+			float y = 0f;
+			for(Transform t = this; t != null; t = t.parentTf) y += t.localEulerAngles.y;
+			float cos = (float)Math.Cos(y * Math.PI / 180), sin = (float)Math.Sin(y * Math.PI / 180);
+			localPosition += new Vector3(v.x * cos + v.z * sin, v.y, v.z * cos - v.x * sin);
+		}
 	}
 
 	public class MonoBehaviour : Component

@@ -27,7 +27,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 				if(values == null)
 				{
 					string text = File.Exists(FilePath) ? File.ReadAllText(FilePath) : "";
-					values = text.Trim() == "" ? new Dictionary<string, string>() : JsonSerializer.Deserialize<Dictionary<string, string>>(text);
+					values = string.IsNullOrWhiteSpace(text) ? new Dictionary<string, string>() : JsonSerializer.Deserialize<Dictionary<string, string>>(text);
 				}
 				return values;
 			}

@@ -52,7 +52,7 @@ namespace com.shephertz.app42.paas.sdk.csharp.storage
 		static JsonArray Load()
 		{
 			string text = File.Exists(FilePath) ? File.ReadAllText(FilePath) : "";
-			return text.Trim() == "" ? new JsonArray() : (JsonArray)JsonNode.Parse(text);
+			return string.IsNullOrWhiteSpace(text) ? new JsonArray() : (JsonArray)JsonNode.Parse(text);
 		}
 		static bool In(JsonNode d, string db, string collection) { return (string)d["db"] == db && (string)d["collection"] == collection; }
 

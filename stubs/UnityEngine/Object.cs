@@ -177,9 +177,9 @@ namespace UnityEngine
 		/// <summary>Moves along the object's own axes: only the turn about y, the one the scripts use.</summary>
 		public void Translate(Vector3 v)
 		{
-			float y = 0f;
-			for(Transform t = this; t != null; t = t.parentTf) y += t.localEulerAngles.y;
-			float cos = (float)Math.Cos(y * Math.PI / 180), sin = (float)Math.Sin(y * Math.PI / 180);
+			double y = 0;
+			for(Transform t = this; t != null; t = t.parentTf) y += t.localEulerAngles.y * Math.PI / 180;
+			float cos = (float)Math.Cos(y), sin = (float)Math.Sin(y);
 			localPosition += new Vector3(v.x * cos + v.z * sin, v.y, v.z * cos - v.x * sin);
 		}
 	}

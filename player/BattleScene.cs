@@ -109,8 +109,6 @@ static partial class Scenes
 		knight.tag = "Player";
 		At(knight, 3.14f, -0.64f, -1f);
 		csStat stat = knight.AddComponent<csStat>();
-		Set(stat, "mhp", (ObscuredInt)150);
-		Set(stat, "chp", (ObscuredInt)150);
 		Set(stat, "regenHp", (ObscuredInt)1);
 		Animator ani = knight.AddComponent<Animator>();
 		ani.AddEvent("RUN", 0.2f, "FootStep");

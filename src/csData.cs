@@ -252,7 +252,7 @@ public class csData : MonoBehaviour {
 			Default2();
 		}
 
-		gold = GetInt(csWords.GOLD);
+		gold = (long)GetFloat(csWords.GOLD);
 		gem = GetInt(csWords.GEM);
 		kill = GetInt(csWords.KILL);
 		wave = GetInt(csWords.WAVE);

@@ -676,9 +676,9 @@ public class csGameManager : MonoBehaviour {
 			if ( gold <= 0 || count >= 5 )
 				yield break;
 			
-			// Anything above 1,000,000 is capped, so a top-tier coin keeps spawning until the
+			// Anything from 1,000,000 up is capped, so a top-tier coin keeps spawning until the
 			// count limit of five.
-			if ( gold > 1000000 )
+			if ( gold >= 1000000 )
 			{
 				gold = 1000000;
 				tf = csObjectPool.Inst.GetCoins(5);
@@ -740,11 +740,12 @@ public class csGameManager : MonoBehaviour {
 	public void PauseBtn()
 	{
 		pauseBox.SetActive(true);
-		// Stops time while paused; resume and main-menu paths set it back to 1.
+		// Stops time while paused; resume, retry and main-menu paths set it back to 1.
 		Time.timeScale = 0.0f;
 	}
 	public void RetryBtn()
 	{
+		Time.timeScale = 1.0f;
 		Application.LoadLevel( Application.loadedLevel );
 	}
 	public void ResumeBtn()

@@ -99,9 +99,9 @@ public class csGaugeManager : MonoBehaviour {
 	public void PowerPower()
 	{
 		if ( isPowerTime == false) return;
-		// Power starts only from a full gauge of exactly 1, which PlusSkillTime sets when it
-		// clamps.
-		if ( skillTime != 1.0f ) return;
+		// Power starts only from a full gauge: 1, which PlusSkillTime sets when it clamps, or
+		// more when berserker mode adds one to a full gauge.
+		if ( skillTime < 1.0f ) return;
 		
 		StartCoroutine(powerTime);
 		tap.SetActive(false);

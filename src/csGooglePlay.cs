@@ -22,6 +22,11 @@ public class csGooglePlay : MonoBehaviour {
 		GooglePlayManager.ActionAchievementUpdated += OnAchievementUpdated;
 	}
 
+	private void OnDestroy() {
+		GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultReceived;
+		GooglePlayManager.ActionAchievementUpdated -= OnAchievementUpdated;
+	}
+
 	IEnumerator Start() {
 		
 		// Waits half a second before connecting to Google Play.

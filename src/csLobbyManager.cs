@@ -821,8 +821,7 @@ public class csLobbyManager : MonoBehaviour
 		StartCoroutine(Crediting(go));
 	}
 	/// <summary>
-	/// The panel opens and then hides on any later tap. The loop runs every frame and never
-	/// finishes on its own.
+	/// The panel opens and then hides on the next tap, which ends the loop.
 	/// </summary>
 	IEnumerator Crediting(GameObject go)
 	{
@@ -833,6 +832,7 @@ public class csLobbyManager : MonoBehaviour
 			if(Input.GetMouseButtonDown(0))
 			{
 				go.SetActive(false);
+				yield break;
 			}
 		}
 	}

@@ -78,6 +78,7 @@ public class csMusic : MonoBehaviour
 	{
 		sources[sourceID].clip = bgms[bgmID];
 		sources[sourceID].loop = loop;
+		vols[sourceID] = vol;
 		sources[sourceID].volume = vol * csData.Inst.MscVol;
 		TurnOn();
 	}

@@ -13,12 +13,11 @@ public class csPush : MonoBehaviour {
 	
 	private void HandleNotification( string message, System.Collections.Generic.Dictionary<string,object> additionalData, bool isActive )
 	{
-		GoogleCloudMessageService.ActionGameThriveNotificationReceived -= HandleNotification;
-		
-		
 		///? If not from user click of notification, we do nothing
 		if(isActive) 
 			return;
+		
+		GoogleCloudMessageService.ActionGameThriveNotificationReceived -= HandleNotification;
 		
 		
 		
@@ -36,6 +35,7 @@ public class csPush : MonoBehaviour {
         if (level == 1) //메인 로비로 돌아 갈때만
         {
         	if(gm > 0) { csLobbyManager.Inst.AddGems(gm); gm = 0; }
+            GoogleCloudMessageService.ActionGameThriveNotificationReceived -= HandleNotification;
             Destroy(gameObject);
         }
     }

@@ -40,7 +40,7 @@ public class csSkillManager : MonoBehaviour {
 	
 	public float BerserkerFactor{
 		get{
-			return magicPowers[3];
+			return magicPowers[5];
 		}
 	}
 
@@ -81,6 +81,7 @@ public class csSkillManager : MonoBehaviour {
 		ReadySkill(skill1ID);
 		
 		csGameManager.Inst.secondSkill++;
+		csGameManager.Inst.ACC_MG++;
 	}
 	
 	void ReadySkill(int id){

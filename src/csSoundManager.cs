@@ -55,8 +55,7 @@ public class csSoundManager : MonoBehaviour {
     }
 	
 	/// <summary>
-	/// This only mutes the channels; they keep playing, and ResumeSound unmutes only those still
-	/// playing.
+	/// This only mutes the channels; they keep playing, and ResumeSound unmutes them all.
 	/// </summary>
 	public void StopSound(){
 	   foreach (AudioSource channel in _channels)
@@ -65,7 +64,6 @@ public class csSoundManager : MonoBehaviour {
 	
 	public void ResumeSound(){
 	   foreach (AudioSource channel in _channels)
-			if(channel.isPlaying)
-				channel.mute = false;
+			channel.mute = false;
 	}
 }

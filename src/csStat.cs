@@ -179,9 +179,8 @@ public class csStat : MonoBehaviour {
 		int leg = csData.Inst.GetInt(csWords.LEVEL_LEG);
 		int sword = csData.Inst.GetInt(csWords.LEVEL_SWORD);
 
-		// HP from torso levels is added to chp, not mhp; mhp is copied from chp at the end, so chp
-		// must hold the base HP before this call.
-		chp += torso * csData.Inst.TorsoHpAmt;
+		// Base HP plus the torso levels' HP; mhp is copied from chp at the end.
+		chp = mhp + torso * csData.Inst.TorsoHpAmt;
 		atk += arm * csData.Inst.ArmAtAmt + sword * csData.Inst.SwdAtAmt;
 		def += leg * csData.Inst.LegDfAmt;
 

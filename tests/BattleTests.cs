@@ -25,6 +25,7 @@ public class BattleTests
 		Play.Start("battle");
 		float x = Knight.transform.position.x;
 		Play.Do("click csGameManager.TapToStart");
+		Assert.Equal(csData.Inst.BasicHP + 10 * csData.Inst.TorsoHpAmt, Knight.statSc.MHP);
 		Assert.False(Host.Find("TapToStart").activeSelf);
 		Assert.Equal(10, csGameManager.Inst.enemyList.size);
 		Assert.Equal("1 wave", Play.Shown("Wave"));
@@ -35,7 +36,7 @@ public class BattleTests
 		Assert.Contains(Play.Out, l => l.StartsWith("Damage(Clone): critical "));
 		Assert.Contains(Play.Out, l => l == "Damage(Clone): miss");
 		Assert.True(ObscuredPrefs.GetInt(csWords.KILL) >= 10);
-		Assert.True(ObscuredPrefs.GetInt(csWords.GOLD) > 0);
+		Assert.True(ObscuredPrefs.GetFloat(csWords.GOLD) > 0);
 		Assert.Equal(csGameManager.Inst.scoreSc.GetScore().ToString(), Play.Shown("Score"));
 		Assert.NotEqual("0", Play.Shown("Gold"));
 	}
@@ -153,7 +154,7 @@ public class BattleTests
 	[Fact]
 	public void BerserkerGaugeFillsOnSwingsAndThePowerWearsOff()
 	{
-		Play.Saved(csWords.POWER0_EQUIPPED, 1, csWords.MAGIC0_EQUIPPED, 6);
+		Play.Saved(csWords.POWER0_EQUIPPED, 1, csWords.MAGIC0_EQUIPPED, 6, csWords.LEVEL_SKILL + 6, 10);
 		Play.Start("battle");
 		UISprite gauge = Host.Find("Gauge").GetComponent<UISprite>();
 		Play.Do("click csGameManager.TapToStart", "wait 12");
@@ -163,12 +164,18 @@ public class BattleTests
 		Assert.True(Host.Find("PowerTap").activeSelf);
 		Play.Do("click csGaugeManager.PowerPower");
 		Assert.True(Host.Find("aura").activeSelf);
-		Assert.Equal(0.5f, Knight.statSc.CriRate);
+		float factor = 10 * csData.Inst.GetMagicPower(6) * 0.01f + 1f;
+		Assert.Equal(0.5f * factor, Knight.statSc.CriRate, 4);
 		Play.Do("wait 11");
 		Assert.False(Host.Find("aura").activeSelf);
 		Assert.False(csGaugeManager.Inst.IsPowerTime);
-		Assert.Equal(0f, Knight.statSc.CriRate);
+		Assert.Equal(0f, Knight.statSc.CriRate, 4);
 		Assert.False(Knight.statSc.ForceToberserker);
+
+		// Berserker mode cast on a full gauge that waits for the tap.
+		while(!csGaugeManager.Inst.IsPowerTime) csGaugeManager.Inst.PlusSkillTime();
+		Play.Do("click csSkillManager.Skill0Btn", "click csGaugeManager.PowerPower");
+		Assert.True(Host.Find("aura").activeSelf);
 	}
 
 	[Fact]
@@ -190,7 +197,7 @@ public class BattleTests
 	[Fact]
 	public void DeathSavesProgressShowsTheScoreAndOpensTheFailBox()
 	{
-		Play.Saved(csWords.WAVE, 300, csWords.NECK_QUANT + 2, 1, csWords.GOLD, 5f);
+		Play.Saved(csWords.WAVE, 300, csWords.NECK_QUANT + 2, 1, csWords.GOLD, 5);
 		Play.Start("battle");
 		Play.Do("click csGameManager.TapToStart", "wait 1");
 		Tap(Active("Barrel")[0]);
@@ -205,7 +212,7 @@ public class BattleTests
 		Assert.Contains("score submitted: " + score, Play.Out);
 		Assert.Equal(300, ObscuredPrefs.GetInt(csWords.WAVE));
 		Assert.Equal(1, ObscuredPrefs.GetInt(csWords.BOX));
-		Assert.True(ObscuredPrefs.GetInt(csWords.GOLD) > 5);
+		Assert.True(ObscuredPrefs.GetFloat(csWords.GOLD) > 5);
 		Assert.Contains(Play.Out, l => l.StartsWith("analytics: gameOver startWave=301"));
 	}
 
@@ -222,10 +229,13 @@ public class BattleTests
 		Play.Do("click csGameManager.ResumeBtn", "wait 1");
 		Assert.True(Knight.transform.position.x > x);
 		csPlayer before = Knight;
-		Play.Do("click csGameManager.RetryBtn", "click csGameManager.TapToStart", "wait 1");
+		Play.Do("click csGameManager.PauseBtn", "click csGameManager.RetryBtn", "click csGameManager.TapToStart");
+		x = Knight.transform.position.x;
+		Play.Do("wait 1");
 		Assert.Equal("battle", Application.loadedLevelName);
 		Assert.NotSame(before, Knight);
 		Assert.Equal("1 wave", Play.Shown("Wave"));
+		Assert.True(Knight.transform.position.x > x);
 		Play.Do("click csGameManager.MainBtn", "wait 0.2");
 		Assert.Equal("lobby", Application.loadedLevelName);
 

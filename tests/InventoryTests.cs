@@ -44,7 +44,7 @@ public class InventoryTests
 	[Fact]
 	public void UpgradesSpendTheShownGoldOrWarn()
 	{
-		Play.Saved(csWords.GOLD, 750f, csWords.LEVEL_HEAD, 2, csWords.LEVEL_ARM, 1, csWords.MAGIC0_EQUIPPED, 2, csWords.LEVEL_SKILL + 2, 250);
+		Play.Saved(csWords.GOLD, 750, csWords.LEVEL_HEAD, 2, csWords.LEVEL_ARM, 1, csWords.MAGIC0_EQUIPPED, 2, csWords.LEVEL_SKILL + 2, 250);
 		Play.Start("lobby");
 		Play.Do("click csLobbyManager.SelectArm", "click csInventory.Upgrade");
 		Assert.Equal(2, ObscuredPrefs.GetInt(csWords.LEVEL_ARM));

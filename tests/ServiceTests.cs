@@ -173,7 +173,7 @@ public class ServiceTests
 		Assert.Equal("", Host.Find("CouponInput").GetComponent<UIInput>().value);
 		Assert.Contains("toast: Success", Play.Out);
 		Play.Do("type CouponInput GOLD", "click csCoupon.Enter", "type CouponInput GEMS", "click csCoupon.Enter");
-		Assert.Equal(5000, ObscuredPrefs.GetInt(csWords.GOLD));
+		Assert.Equal(5000, ObscuredPrefs.GetFloat(csWords.GOLD));
 		Assert.Equal(100, ObscuredPrefs.GetInt(csWords.GEM));
 		Assert.Equal("toast: Invalid code", Play.Out.Last());
 		Play.Do("type CouponInput all", "click csCoupon.Enter", "type CouponInput ALL", "click csCoupon.Enter");

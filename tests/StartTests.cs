@@ -120,7 +120,7 @@ public class StartTests
 		Play.Do("wait 2", "click csShopManager.BuyGold1");
 		Assert.Equal("Not enough gem", Play.Shown("InfoMessage"));
 		Assert.Equal(5, ObscuredPrefs.GetInt(csWords.GEM));
-		Assert.Equal(784, ObscuredPrefs.GetInt(csWords.GOLD));
+		Assert.Equal(784, ObscuredPrefs.GetFloat(csWords.GOLD));
 	}
 
 	[Fact]

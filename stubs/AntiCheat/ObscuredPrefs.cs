@@ -37,11 +37,11 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 			Values[key] = type + ":" + value;
 			File.WriteAllText(FilePath, JsonSerializer.Serialize(values));
 		}
-		/// <summary>The stored number, whichever numeric type it was saved as.</summary>
-		static double Number(string key, double defaultValue)
+		/// <summary>The stored number, or 0 when the key is missing or was saved as another type.</summary>
+		static double Number(string key, char type)
 		{
 			string v;
-			if(!Values.TryGetValue(key, out v) || v[0] == 's') return defaultValue;
+			if(!Values.TryGetValue(key, out v) || v[0] != type) return 0;
 			return double.Parse(v.Substring(2), CultureInfo.InvariantCulture);
 		}
 
@@ -50,9 +50,9 @@ namespace CodeStage.AntiCheat.ObscuredTypes
 		public static void SetFloat(string key, float value) { Put(key, 'f', value.ToString("R", CultureInfo.InvariantCulture)); }
 		public static void SetBool(string key, bool value) { Put(key, 'b', value ? "1" : "0"); }
 		public static void SetString(string key, string value) { Put(key, 's', value); }
-		public static int GetInt(string key) { return (int)Number(key, 0); }
-		public static float GetFloat(string key) { return (float)Number(key, 0); }
-		public static bool GetBool(string key) { return Number(key, 0) != 0; }
+		public static int GetInt(string key) { return (int)Number(key, 'i'); }
+		public static float GetFloat(string key) { return (float)Number(key, 'f'); }
+		public static bool GetBool(string key) { return Number(key, 'b') != 0; }
 		public static string GetString(string key)
 		{
 			string v;

@@ -92,7 +92,7 @@ public class csLobbyManager : MonoBehaviour
 
 		csGooglePlusButton.Inst.ShowBtn();
 
-		waveLbl.text = (int)Linguist.Inst.currentLanguage == 0 ? ((int)csData.Inst.wave + 1).ToString() + " wave" : ((int)csData.Inst.wave + 1).ToString() + " 웨이브";
+		waveLbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? ((int)csData.Inst.wave + 1).ToString() + " wave" : ((int)csData.Inst.wave + 1).ToString() + " 웨이브";
 		// google admob
 		if (!csData.Inst.GetBool(csWords.AD_BANNER_REMOVED)) {
 			csAdManager.Inst.CreateBannerBottomCenter();
@@ -170,7 +170,7 @@ public class csLobbyManager : MonoBehaviour
 		}
 		else if(ring0_equip == 2)
 		{
-			etc += (int)Linguist.Inst.currentLanguage == 0 ? "[CC2EFA]critical damage[-] +50%\r\n" : "[CC2EFA]치명타 피해[-] +50%\r\n";
+			etc += Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[CC2EFA]critical damage[-] +50%\r\n" : "[CC2EFA]치명타 피해[-] +50%\r\n";
 		}
 		else if(ring0_equip == 3)
 		{
@@ -182,7 +182,7 @@ public class csLobbyManager : MonoBehaviour
 		}
 		else if(ring0_equip == 7)
 		{
-			etc += (int)Linguist.Inst.currentLanguage == 0 ? "[CC2EFA]randomly cast a magic when cast the magic[-]\r\n" : "[CC2EFA]마법 사용시 알려진 마법을 확률적으로 시전[-]\r\n";
+			etc += Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[CC2EFA]randomly cast a magic when cast the magic[-]\r\n" : "[CC2EFA]마법 사용시 알려진 마법을 확률적으로 시전[-]\r\n";
 		}
 		
 		if(ring1_equip == 1)
@@ -199,7 +199,7 @@ public class csLobbyManager : MonoBehaviour
 		}
 		else if(ring1_equip == 2)
 		{
-			etc += (int)Linguist.Inst.currentLanguage == 0 ? "[CC2EFA]critical damage[-] +50%\r\n" : "[CC2EFA]치명타 피해[-] +50%\r\n";
+			etc += Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[CC2EFA]critical damage[-] +50%\r\n" : "[CC2EFA]치명타 피해[-] +50%\r\n";
 		}
 		else if(ring1_equip == 3)
 		{
@@ -211,7 +211,7 @@ public class csLobbyManager : MonoBehaviour
 		}
 		else if(ring1_equip == 7)
 		{
-			etc += (int)Linguist.Inst.currentLanguage == 0 ? "[CC2EFA]randomly cast a magic when cast the magic[-]\r\n" : "[CC2EFA]마법 사용시 알려진 마법을 확률적으로 시전[-]\r\n";
+			etc += Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[CC2EFA]randomly cast a magic when cast the magic[-]\r\n" : "[CC2EFA]마법 사용시 알려진 마법을 확률적으로 시전[-]\r\n";
 		}
 		// neck
 		if(neck0_equip == 1)
@@ -220,7 +220,7 @@ public class csLobbyManager : MonoBehaviour
 		}
 		else if(neck0_equip == 2)
 		{
-			etc += (int)Linguist.Inst.currentLanguage == 0 ? "[CC2EFA]magic power[-] +30%\r\n" : "[CC2EFA]마법 공격력[-] +30%\r\n";
+			etc += Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[CC2EFA]magic power[-] +30%\r\n" : "[CC2EFA]마법 공격력[-] +30%\r\n";
 		}
 		else if(neck0_equip == 3)
 		{
@@ -232,15 +232,15 @@ public class csLobbyManager : MonoBehaviour
 		}
 		else if(neck0_equip == 5)
 		{
-			etc += (int)Linguist.Inst.currentLanguage == 0 ? "[CC2EFA]damage reduced by[-] 10%\r\n" : "[CC2EFA]피해 감소[-] 10%\r\n";
+			etc += Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[CC2EFA]damage reduced by[-] 10%\r\n" : "[CC2EFA]피해 감소[-] 10%\r\n";
 		}
 		else if(neck0_equip == 6)
 		{
-			etc += (int)Linguist.Inst.currentLanguage == 0 ? "[CC2EFA]duration of berserker[-] x2\r\n" : "[CC2EFA]버서커 지속 시간[-] x2\r\n";
+			etc += Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[CC2EFA]duration of berserker[-] x2\r\n" : "[CC2EFA]버서커 지속 시간[-] x2\r\n";
 		}
 		else if(neck0_equip == 7)
 		{
-			etc += (int)Linguist.Inst.currentLanguage == 0 ? "[CC2EFA]berserker charging rate[-] x2\r\n" : "[CC2EFA]버서커 충전율[-] 두배\r\n";
+			etc += Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[CC2EFA]berserker charging rate[-] x2\r\n" : "[CC2EFA]버서커 충전율[-] 두배\r\n";
 		}
 		
 		if(neck1_equip == 1)
@@ -249,7 +249,7 @@ public class csLobbyManager : MonoBehaviour
 		}
 		else if(neck1_equip == 2)
 		{
-			etc += (int)Linguist.Inst.currentLanguage == 0 ? "[CC2EFA]magic power[-] +30%\r\n" : "[CC2EFA]마법 공격력[-] +30%\r\n";
+			etc += Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[CC2EFA]magic power[-] +30%\r\n" : "[CC2EFA]마법 공격력[-] +30%\r\n";
 		}
 		else if(neck1_equip == 3)
 		{
@@ -261,20 +261,20 @@ public class csLobbyManager : MonoBehaviour
 		}
 		else if(neck1_equip == 5)
 		{
-			etc += (int)Linguist.Inst.currentLanguage == 0 ? "[CC2EFA]damage reduced by[-] 10%\r\n" : "[CC2EFA]피해 감소[-] 10%\r\n";
+			etc += Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[CC2EFA]damage reduced by[-] 10%\r\n" : "[CC2EFA]피해 감소[-] 10%\r\n";
 		}
 		else if(neck1_equip == 6)
 		{
-			etc += (int)Linguist.Inst.currentLanguage == 0 ? "[CC2EFA]duration of berserker[-] x2\r\n" : "[CC2EFA]버서커 지속 시간[-] 두배\r\n";
+			etc += Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[CC2EFA]duration of berserker[-] x2\r\n" : "[CC2EFA]버서커 지속 시간[-] 두배\r\n";
 		}
 		else if(neck1_equip == 7)
 		{
-			etc += (int)Linguist.Inst.currentLanguage == 0 ? "[CC2EFA]berserker charging rate[-] x2\r\n" : "[CC2EFA]버서커 충전율[-] 두배\r\n";
+			etc += Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[CC2EFA]berserker charging rate[-] x2\r\n" : "[CC2EFA]버서커 충전율[-] 두배\r\n";
 		}
 		
 		// Critical and avoid rates are shown as luck plus the ring bonus, so luck from ring 3
 		// raises both. For example, lck 10 with ring 1 shows a critical rate of 30%.
-		charaInfoLbl.text = (int)Linguist.Inst.currentLanguage == 0 ? "[58FA58]hp[-] " + hp + "\r\n[58FA58]mp[-] " + mp + "\r\n[FE2E2E]atk[-] " + atk + 
+		charaInfoLbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? "[58FA58]hp[-] " + hp + "\r\n[58FA58]mp[-] " + mp + "\r\n[FE2E2E]atk[-] " + atk + 
 			"\r\n[5882FA]def[-] " + df + "\r\n[FE2E9A]lck[-] " + lck + "\r\n[ffff00]critical rate[-] " + (lck + cri) + 
 				"%\r\n[ffff00]avoid rate[-] " + (lck + avoid) + "%\r\n[ffff00]knock-Back power[-] " + knockPow + 
 				"\r\n[ffff00]knock-back resistance[-] " + knockRes + "\r\n"

@@ -283,8 +283,8 @@ public class csStoryManager : MonoBehaviour {
 		{
 			Conversation newcon = new Conversation();
 			newcon.id = int.Parse(GetStr(node, "ST_0"));
-			// Language 0 reads ST_1; every other language reads ST_2.
-			newcon.text = ((int)Linguist.Inst.currentLanguage == 0) ? GetStr(node, "ST_1") : GetStr(node, "ST_2");
+			// English reads ST_1; every other language reads ST_2.
+			newcon.text = (Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ? GetStr(node, "ST_1") : GetStr(node, "ST_2");
 			conversationList.Add(newcon);
 		}
 	}

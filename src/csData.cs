@@ -32,31 +32,31 @@ public class csData : MonoBehaviour {
 
 	public int BasicHP{
 		get{
-			return (int)basicHp;
+			return basicHp;
 		}
 	}
 	ObscuredInt basicHp = 150;
 	public int BasicSp{
 		get{
-			return (int)basicSp;
+			return basicSp;
 		}
 	}
 	ObscuredInt basicSp = 150;
 	public int BasicAt{
 		get{
-			return (int)basicAt;
+			return basicAt;
 		}
 	}
 	ObscuredInt basicAt = 14;
 	public int BasicDf{
 		get{
-			return (int)basicDf;
+			return basicDf;
 		}
 	}
 	ObscuredInt basicDf = 6;
 	public int BasicLk{
 		get{
-			return (int)basicLk;
+			return basicLk;
 		}
 	}
 	ObscuredInt basicLk = 5;
@@ -64,25 +64,25 @@ public class csData : MonoBehaviour {
 
 	public int TorsoHpAmt{
 		get{
-			return (int)torsoHpAmt;
+			return torsoHpAmt;
 		}
 	}
 	ObscuredInt torsoHpAmt = 61;
 	public int ArmAtAmt{
 		get{
-			return (int)armAtAmt;
+			return armAtAmt;
 		}
 	}
 	ObscuredInt armAtAmt = 5;
 	public int LegDfAmt{
 		get{
-			return (int)legDfAmt;
+			return legDfAmt;
 		}
 	}
 	ObscuredInt legDfAmt = 3;
 	public int SwdAtAmt{
 		get{
-			return (int)swdAtAmt;
+			return swdAtAmt;
 		}
 	}
 	ObscuredInt swdAtAmt = 6;
@@ -90,19 +90,19 @@ public class csData : MonoBehaviour {
 	ObscuredInt numOfNeck = 7;
 	public int Pet0Pwr{
 		get{
-			return (int)pet0Pwr;
+			return pet0Pwr;
 		}
 	}
 	ObscuredInt pet0Pwr = 30;
 	public int Pet1Pwr{
 		get{
-			return (int)pet1Pwr;
+			return pet1Pwr;
 		}
 	}
 	ObscuredInt pet1Pwr = 35;
 	public int Pet2Pwr{
 		get{
-			return (int)pet2Pwr;
+			return pet2Pwr;
 		}
 	}
 	ObscuredInt pet2Pwr = 37;
@@ -117,7 +117,7 @@ public class csData : MonoBehaviour {
 	ObscuredInt skl6PwrAmt = 1;
 	public int NumOfMagic{
 		get{
-			return (int)numOfMagic;
+			return numOfMagic;
 		}
 	}
 	ObscuredFloat pet0Chance = 0.05f;
@@ -125,17 +125,17 @@ public class csData : MonoBehaviour {
 	ObscuredFloat pet2Chance = 0.1f;
 	public float Pet0Chance{
 		get{
-			return (float)pet0Chance;
+			return pet0Chance;
 		}
 	}
 	public float Pet1Chance{
 		get{
-			return (float)pet1Chance;
+			return pet1Chance;
 		}
 	}
 	public float Pet2Chance{
 		get{
-			return (float)pet2Chance;
+			return pet2Chance;
 		}
 	}
 	public float ChanceTokey{

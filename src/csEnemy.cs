@@ -114,7 +114,7 @@ public class csEnemy : csUnit {
 	}
 	protected override void UpdateHP(){	//HP 갱신
 		// The clip width is the HP ratio; for example, 30 of 120 HP clips the bar to 0.25.
-		float hp = (float)statSc.CHP / (float)statSc.MHP;
+		float hp = (float)statSc.CHP / statSc.MHP;
 		hpRect.width = hp;
 		hpBar.ClipRect = hpRect;
 	}

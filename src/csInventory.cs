@@ -98,8 +98,8 @@ public class csInventory : MonoBehaviour {
 			csLobbyManager.Inst.ShowInfoMessege(csInfo.Inst.GetWarnGoldLetter());
 			return;
 		}
-		csData.Inst.gold = (long)csData.Inst.gold - cost;
-		csData.Inst.Set(csWords.GOLD, (float)(long)csData.Inst.gold);
+		csData.Inst.gold -= cost;
+		csData.Inst.Set(csWords.GOLD, (float)csData.Inst.gold);
 		csData.Inst.Set(key, lvl + 1);
 		csLobbyManager.Inst.GoldUpdate();
 		Reselect();

@@ -92,7 +92,7 @@ public class csLobbyManager : MonoBehaviour
 
 		csGooglePlusButton.Inst.ShowBtn();
 
-		waveLbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? ((int)csData.Inst.wave + 1).ToString() + " wave" : ((int)csData.Inst.wave + 1).ToString() + " 웨이브";
+		waveLbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? (csData.Inst.wave + 1).ToString() + " wave" : (csData.Inst.wave + 1).ToString() + " 웨이브";
 		// google admob
 		if (!csData.Inst.GetBool(csWords.AD_BANNER_REMOVED)) {
 			csAdManager.Inst.CreateBannerBottomCenter();
@@ -162,11 +162,11 @@ public class csLobbyManager : MonoBehaviour
 			// Percentage rings multiply the total after the base and upgrade bonuses have been
 			// added, and the two ring slots are applied in sequence. The same ring in both slots
 			// therefore compounds: atk 100 becomes 130, then 169.
-			atk = Mathf.RoundToInt((float)atk*1.3f);
+			atk = Mathf.RoundToInt(atk*1.3f);
 		}
 		else if(ring0_equip == 5)
 		{
-			df = Mathf.RoundToInt((float)df*1.3f);
+			df = Mathf.RoundToInt(df*1.3f);
 		}
 		else if(ring0_equip == 2)
 		{
@@ -191,11 +191,11 @@ public class csLobbyManager : MonoBehaviour
 		}
 		else if(ring1_equip == 4)
 		{
-			atk = Mathf.RoundToInt((float)atk*1.3f);
+			atk = Mathf.RoundToInt(atk*1.3f);
 		}
 		else if(ring1_equip == 5)
 		{
-			df = Mathf.RoundToInt((float)df*1.3f);
+			df = Mathf.RoundToInt(df*1.3f);
 		}
 		else if(ring1_equip == 2)
 		{
@@ -361,16 +361,16 @@ public class csLobbyManager : MonoBehaviour
 	{
 		// Gems are updated in memory first and then persisted, and the award pop-up and label are
 		// refreshed afterwards.
-		csData.Inst.gem = (int)csData.Inst.gem + amount;
-		csData.Inst.Set(csWords.GEM, (int)csData.Inst.gem);
+		csData.Inst.gem += amount;
+		csData.Inst.Set(csWords.GEM, csData.Inst.gem);
 		Inst.DisplayAward("redgem", amount);
 		Inst.GemUpdate();
 	}
 	public void AddGold(int amount)
 	{
-		csData.Inst.gold = (long)csData.Inst.gold + amount;
+		csData.Inst.gold += amount;
 		// Gold is persisted through the float overload of Set.
-		csData.Inst.Set(csWords.GOLD, (float)(long)csData.Inst.gold);
+		csData.Inst.Set(csWords.GOLD, (float)csData.Inst.gold);
 		Inst.DisplayAward("gold", amount);
 		Inst.GoldUpdate();
 	}
@@ -434,13 +434,13 @@ public class csLobbyManager : MonoBehaviour
 		if (Linguist.Inst.currentLanguage == LanguageUID.KOREAN) {
 			int wholeWave = csData.Inst.GetInt(csWords.STORY);
 			
-			if((int)csData.Inst.wave >= 0 && wholeWave == 0) {
+			if(csData.Inst.wave >= 0 && wholeWave == 0) {
 				Application.LoadLevel(wholeWave.ToString());
 				return;
-			} else if((int)csData.Inst.wave >= 200 && wholeWave == 1) {
+			} else if(csData.Inst.wave >= 200 && wholeWave == 1) {
 				Application.LoadLevel(wholeWave.ToString());
 				return;
-			} else if((int)csData.Inst.wave >= 500 && wholeWave == 2) {
+			} else if(csData.Inst.wave >= 500 && wholeWave == 2) {
 				Application.LoadLevel(wholeWave.ToString());
 				return;
 			}
@@ -893,29 +893,29 @@ public class csLobbyManager : MonoBehaviour
 		// Sprite names for armour pieces are grouped in fours per evolution stage: floor(lvl /
 		// LvlPerEvo) * 4 plus a fixed offset (head 0, torso 1, arm 2, leg 3). For example, with
 		// LvlPerEvo 10 and lvl 23 the stage is 2, so head is "8" and torso is "9".
-		int ii = Mathf.FloorToInt((float)lvl/(float)csData.Inst.LvlPerEvo)*4;
+		int ii = Mathf.FloorToInt((float)lvl/csData.Inst.LvlPerEvo)*4;
 		return ii.ToString();
 	}
 	public string GetTorsoSprite(int lvl)
 	{
-		int ii = Mathf.FloorToInt((float)lvl/(float)csData.Inst.LvlPerEvo)*4;
+		int ii = Mathf.FloorToInt((float)lvl/csData.Inst.LvlPerEvo)*4;
 		return (ii+1).ToString();
 	}
 	public string GetArmSprite(int lvl)
 	{
-		int ii = Mathf.FloorToInt((float)lvl/(float)csData.Inst.LvlPerEvo)*4;
+		int ii = Mathf.FloorToInt((float)lvl/csData.Inst.LvlPerEvo)*4;
 		return (ii+2).ToString();
 	}
 	public string GetLegSprite(int lvl)
 	{
-		int ii = Mathf.FloorToInt((float)lvl/(float)csData.Inst.LvlPerEvo)*4;
+		int ii = Mathf.FloorToInt((float)lvl/csData.Inst.LvlPerEvo)*4;
 		return (ii+3).ToString();
 	}
 	public string GetSwordSprite(int lvl)
 	{
 		// The sword uses its own "swd" sprite series, one name per stage with no *4 grouping. For
 		// example, lvl 23 with LvlPerEvo 10 gives "swd2".
-		int ii = Mathf.FloorToInt((float)lvl/(float)csData.Inst.LvlPerEvo);
+		int ii = Mathf.FloorToInt((float)lvl/csData.Inst.LvlPerEvo);
 		return "swd" + ii;
 	}
 }

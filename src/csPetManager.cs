@@ -19,9 +19,9 @@ public class csPetManager : MonoBehaviour {
 	private int LevelPrice(int id){
 		int currentLvl = csData.Inst.GetInt(csWords.PET_LEVEL + id);
 		switch(id){
-		case 0 : return (int)pet0LvlPrice + (currentLvl * (int)pet0LvlIncrease);
-		case 1 : return (int)pet1LvlPrice + (currentLvl * (int)pet1LvlIncrease);
-		case 2 : return (int)pet2LvlPrice + (currentLvl * (int)pet2LvlIncrease);
+		case 0 : return pet0LvlPrice + (currentLvl * pet0LvlIncrease);
+		case 1 : return pet1LvlPrice + (currentLvl * pet1LvlIncrease);
+		case 2 : return pet2LvlPrice + (currentLvl * pet2LvlIncrease);
 		}
 		
 		return int.MaxValue;
@@ -102,28 +102,28 @@ public class csPetManager : MonoBehaviour {
 		int currentLvl = csData.Inst.GetInt(csWords.PET_LEVEL + id);
 		
 		switch(id){
-		case 0 : if((int)csData.Inst.gem < LevelPrice(0)) {csLobbyManager.Inst.ShowInfoMessege(csInfo.Inst.GetWarnGemLetter()); return;}
+		case 0 : if(csData.Inst.gem < LevelPrice(0)) {csLobbyManager.Inst.ShowInfoMessege(csInfo.Inst.GetWarnGemLetter()); return;}
 			csData.Inst.gem -= LevelPrice(0); 
 			csLobbyManager.Inst.GemUpdate();
-			csData.Inst.Set(csWords.GEM, (int)csData.Inst.gem);
+			csData.Inst.Set(csWords.GEM, csData.Inst.gem);
 
 			currentLvl +=1; 
 			csData.Inst.Set(csWords.PET_LEVEL+id, currentLvl);  
 			pet0PriceLbl.text = LevelPrice(0).ToString();
 			break;
-		case 1 : if((int)csData.Inst.gem < LevelPrice(1)) {csLobbyManager.Inst.ShowInfoMessege(csInfo.Inst.GetWarnGemLetter()); return;}
+		case 1 : if(csData.Inst.gem < LevelPrice(1)) {csLobbyManager.Inst.ShowInfoMessege(csInfo.Inst.GetWarnGemLetter()); return;}
 			csData.Inst.gem -= LevelPrice(1); 
 			csLobbyManager.Inst.GemUpdate();
-			csData.Inst.Set(csWords.GEM, (int)csData.Inst.gem);
+			csData.Inst.Set(csWords.GEM, csData.Inst.gem);
 
 			currentLvl += 1; 
 			csData.Inst.Set(csWords.PET_LEVEL+id, currentLvl);  
 			pet1PriceLbl.text = LevelPrice(1).ToString();
 			break;
-		case 2 : if((int)csData.Inst.gem < LevelPrice(2)) {csLobbyManager.Inst.ShowInfoMessege(csInfo.Inst.GetWarnGemLetter()); return;}
+		case 2 : if(csData.Inst.gem < LevelPrice(2)) {csLobbyManager.Inst.ShowInfoMessege(csInfo.Inst.GetWarnGemLetter()); return;}
 			csData.Inst.gem -= LevelPrice(2); 
 			csLobbyManager.Inst.GemUpdate();
-			csData.Inst.Set(csWords.GEM, (int)csData.Inst.gem);
+			csData.Inst.Set(csWords.GEM, csData.Inst.gem);
 
 			currentLvl += 1; 
 			csData.Inst.Set(csWords.PET_LEVEL+id, currentLvl);  
@@ -145,33 +145,33 @@ public class csPetManager : MonoBehaviour {
 	}
 	private void Buy(int id){
 		switch(id){
-		case 0 : if((int)csData.Inst.gem < (int)this.pet0Price) 
+		case 0 : if(csData.Inst.gem < this.pet0Price) 
 			{csLobbyManager.Inst.ShowInfoMessege(csInfo.Inst.GetWarnGemLetter()); return;}
 			csData.Inst.gem -= pet0Price; 
 			csLobbyManager.Inst.GemUpdate();
-			csData.Inst.Set(csWords.GEM, (int)csData.Inst.gem);
+			csData.Inst.Set(csWords.GEM, csData.Inst.gem);
 
 			csData.Inst.Set(csWords.PET+id, true); 
 			pet0Lbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? 
 				"blue cat\r\nlevel up" : "파란 고양이\r\n레벨업" ;
 			pet0PriceLbl.text = LevelPrice(0).ToString();
 			break;
-		case 1 : if((int)csData.Inst.gem < (int)this.pet1Price) 
+		case 1 : if(csData.Inst.gem < this.pet1Price) 
 			{csLobbyManager.Inst.ShowInfoMessege(csInfo.Inst.GetWarnGemLetter()); return;}
 			csData.Inst.gem -= pet1Price; 
 			csLobbyManager.Inst.GemUpdate();
-			csData.Inst.Set(csWords.GEM, (int)csData.Inst.gem);
+			csData.Inst.Set(csWords.GEM, csData.Inst.gem);
 
 			csData.Inst.Set(csWords.PET+id, true);
 			pet1Lbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? 
 				"black cat\r\nlevel up" : "검은 고양이\r\n레벨업" ;
 			pet1PriceLbl.text = LevelPrice(1).ToString();
 			break;
-		case 2 : if((int)csData.Inst.gem < (int)this.pet2Price) 
+		case 2 : if(csData.Inst.gem < this.pet2Price) 
 			{csLobbyManager.Inst.ShowInfoMessege(csInfo.Inst.GetWarnGemLetter()); return;}
 			csData.Inst.gem -= pet2Price; 
 			csLobbyManager.Inst.GemUpdate();
-			csData.Inst.Set(csWords.GEM, (int)csData.Inst.gem);
+			csData.Inst.Set(csWords.GEM, csData.Inst.gem);
 
 			csData.Inst.Set(csWords.PET+id, true); 
 			pet2Lbl.text = Linguist.Inst.currentLanguage == LanguageUID.ENGLISH ? 

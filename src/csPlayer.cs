@@ -125,7 +125,7 @@ public class csPlayer : csUnit {
 	}
 	
 	protected override void UpdateHP(){
-		hpSprite.fillAmount = (float)statSc.CHP / (float)statSc.MHP;
+		hpSprite.fillAmount = (float)statSc.CHP / statSc.MHP;
 		hpLbl.text = statSc.CHP + "/" + statSc.MHP;
 	}
 	public void UpdateSP(){

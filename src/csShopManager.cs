@@ -41,7 +41,7 @@ public class csShopManager : MonoBehaviour {
 		if(csData.Inst.gem < price) {csLobbyManager.Inst.ShowInfoMessege(csInfo.Inst.GetWarnGemLetter()); return;}
 		
 		csData.Inst.gem -= price;
-		csData.Inst.Set(csWords.GEM, (int)csData.Inst.gem);
+		csData.Inst.Set(csWords.GEM, csData.Inst.gem);
 		csLobbyManager.Inst.GemUpdate();
 		csLobbyManager.Inst.AddGold(g0);
 	}
@@ -50,7 +50,7 @@ public class csShopManager : MonoBehaviour {
 		if(csData.Inst.gem < price) {csLobbyManager.Inst.ShowInfoMessege(csInfo.Inst.GetWarnGemLetter()); return;}
 		
 		csData.Inst.gem -= price;
-		csData.Inst.Set(csWords.GEM, (int)csData.Inst.gem);
+		csData.Inst.Set(csWords.GEM, csData.Inst.gem);
 		csLobbyManager.Inst.GemUpdate();
 		csLobbyManager.Inst.AddGold(g1);
 	}

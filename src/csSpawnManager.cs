@@ -21,7 +21,7 @@ public class csSpawnManager : MonoBehaviour {
 	}
 	
 	void Start(){
-		wave = (int)csData.Inst.wave;		
+		wave = csData.Inst.wave;		
 		csGameManager.Inst.START_WAVE = wave + 1; 
 		WaveUpdate();
 	}

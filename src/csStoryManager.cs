@@ -307,7 +307,7 @@ public class csStoryManager : MonoBehaviour {
 		// Every LvlPerEvo levels the sprite moves to the next row of four, with one entry per part
 		// in each row: head +0, torso +1, arms +2, legs +3. For example, level 25 with LvlPerEvo
 		// 10 gives row 2, sprite names 8 to 11.
-		int row = Mathf.FloorToInt( (float)lv/(float)csData.Inst.LvlPerEvo );
+		int row = Mathf.FloorToInt( (float)lv/csData.Inst.LvlPerEvo );
 		row *= 4;
 
 		Transform partTf = charas[0].Find("Body/torso5/head6");
@@ -318,7 +318,7 @@ public class csStoryManager : MonoBehaviour {
 	void SetTorso()
 	{
 		int lv = csData.Inst.GetInt(csWords.LEVEL_TORSO);
-		int row = Mathf.FloorToInt( (float)lv/(float)csData.Inst.LvlPerEvo );
+		int row = Mathf.FloorToInt( (float)lv/csData.Inst.LvlPerEvo );
 		row *= 4;
 
 		Transform partTf = charas[0].Find("Body/torso5");
@@ -329,7 +329,7 @@ public class csStoryManager : MonoBehaviour {
 	void SetArm()
 	{
 		int lv = csData.Inst.GetInt(csWords.LEVEL_ARM);
-		int row = Mathf.FloorToInt( (float)lv/(float)csData.Inst.LvlPerEvo );
+		int row = Mathf.FloorToInt( (float)lv/csData.Inst.LvlPerEvo );
 		row *= 4;
 
 		Transform partTf = charas[0].Find("Body/torso5/leftArm2");
@@ -344,7 +344,7 @@ public class csStoryManager : MonoBehaviour {
 	void SetLeg()
 	{
 		int lv = csData.Inst.GetInt(csWords.LEVEL_LEG);
-		int row = Mathf.FloorToInt( (float)lv/(float)csData.Inst.LvlPerEvo );
+		int row = Mathf.FloorToInt( (float)lv/csData.Inst.LvlPerEvo );
 		row *= 4;
 
 		Transform partTf = charas[0].Find("Body/leftReg3");

@@ -281,8 +281,8 @@ public class csData : MonoBehaviour {
 	/// Reads GOLD as an int and writes the same number back under the same key as a float.
 	/// </summary>
 	void Default2(){
-		long gg = GetInt(csWords.GOLD);
-		Set(csWords.GOLD, (float)gg);
+		long savedGold = GetInt(csWords.GOLD);
+		Set(csWords.GOLD, (float)savedGold);
 	}
 	void Start(){
 	

@@ -123,8 +123,8 @@ public class csGameManager : MonoBehaviour {
 		}
 		
 		
-		string appID = "https://play.google.com/store/apps/details?id=com.bririfen.nnmfghtr3paid";
-		Application.OpenURL(appID);
+		string playstoreURL = "https://play.google.com/store/apps/details?id=com.bririfen.nnmfghtr3paid";
+		Application.OpenURL(playstoreURL);
 		rateBtn.SetActive(false);
 	}
 	void SetPet()
@@ -446,10 +446,10 @@ public class csGameManager : MonoBehaviour {
 			
 			int ring = 6;
 			
-			int rug0 = csData.Inst.GetInt(csWords.RING0_EQUIPPED);
-			int rug1 = csData.Inst.GetInt(csWords.RING1_EQUIPPED);
+			int ring0 = csData.Inst.GetInt(csWords.RING0_EQUIPPED);
+			int ring1 = csData.Inst.GetInt(csWords.RING1_EQUIPPED);
 			
-			if ( rug0 != ring && rug1 != ring && csData.Inst.GetInt(csWords.RING_QUANT + ring ) == 0)
+			if ( ring0 != ring && ring1 != ring && csData.Inst.GetInt(csWords.RING_QUANT + ring ) == 0)
 			{
 			
 				csGooglePlay.Inst.UnlockAcheive("YOUR_ACHIEVEMENT_ID_RING6");
@@ -479,11 +479,11 @@ public class csGameManager : MonoBehaviour {
 
 				int animabilia = 7;
 				
-				int rug0 = csData.Inst.GetInt(csWords.RING0_EQUIPPED);
-				int rug1 = csData.Inst.GetInt(csWords.RING1_EQUIPPED);
+				int ring0 = csData.Inst.GetInt(csWords.RING0_EQUIPPED);
+				int ring1 = csData.Inst.GetInt(csWords.RING1_EQUIPPED);
 				
 				
-				if ( rug0 != animabilia && rug1 != animabilia && csData.Inst.GetInt(csWords.RING_QUANT + animabilia ) == 0)
+				if ( ring0 != animabilia && ring1 != animabilia && csData.Inst.GetInt(csWords.RING_QUANT + animabilia ) == 0)
 				{
 					csGooglePlay.Inst.UnlockAcheive("YOUR_ACHIEVEMENT_ID_RING7");
 					csData.Inst.itemEvent = true;

@@ -20,8 +20,8 @@ public class csLink : MonoBehaviour
 	}
 	public void InstaBtn()
 	{
-		string ipadURL = "https://instagram.com/example_studio";
-		Application.OpenURL(ipadURL);
+		string instagramURL = "https://instagram.com/example_studio";
+		Application.OpenURL(instagramURL);
 	}
 	
 	public void NKSeries()

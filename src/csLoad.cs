@@ -4,11 +4,11 @@ public class csLoad : MonoBehaviour
 {
 	void Awake()
 	{
-		// Invoke finds the method by name, so renaming a breaks loading silently.
-		Invoke("a", 0.1f);
+		// Invoke finds the method by name.
+		Invoke("LoadScene", 0.1f);
 	}
 	
-	void a()
+	void LoadScene()
 	{
 		Application.LoadLevel(csData.Inst.sceneName);
 	}

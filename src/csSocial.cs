@@ -48,12 +48,12 @@ public class csSocial : MonoBehaviour {
 	string GetShareText(){
 		string outputStr = string.Empty;
 		int score = csGameManager.Inst.scoreSc.GetScore();
-		int p = csData.Inst.GetInt(csWords.HIGHEST);
+		int highest = csData.Inst.GetInt(csWords.HIGHEST);
 		
 		outputStr = 
 			(Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ?
-			score.ToString() + " on #nonameknight3 My Best is " + p.ToString() :
-			score.ToString() + " #노나메용사3 나의 최고 기록은 " + p.ToString();
+			score.ToString() + " on #nonameknight3 My Best is " + highest.ToString() :
+			score.ToString() + " #노나메용사3 나의 최고 기록은 " + highest.ToString();
 		
 		outputStr += " http://share.example/knight3";
 		

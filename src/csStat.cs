@@ -170,10 +170,10 @@ public class csStat : MonoBehaviour {
 		knockbackPwr = 2;
 		knockbackResist = 6;
 
-		int lv0 = csData.Inst.GetInt(csWords.RING0_EQUIPPED);
-		int lv1 = csData.Inst.GetInt(csWords.NECK0_EQUIPPED);
-		int lv2 = csData.Inst.GetInt(csWords.RING1_EQUIPPED);
-		int lv3 = csData.Inst.GetInt(csWords.NECK1_EQUIPPED);
+		int ring0 = csData.Inst.GetInt(csWords.RING0_EQUIPPED);
+		int neck0 = csData.Inst.GetInt(csWords.NECK0_EQUIPPED);
+		int ring1 = csData.Inst.GetInt(csWords.RING1_EQUIPPED);
+		int neck1 = csData.Inst.GetInt(csWords.NECK1_EQUIPPED);
 		int torso = csData.Inst.GetInt(csWords.LEVEL_TORSO);
 		int arm = csData.Inst.GetInt(csWords.LEVEL_ARM);
 		int leg = csData.Inst.GetInt(csWords.LEVEL_LEG);
@@ -184,7 +184,7 @@ public class csStat : MonoBehaviour {
 		atk += arm * csData.Inst.ArmAtAmt + sword * csData.Inst.SwdAtAmt;
 		def += leg * csData.Inst.LegDfAmt;
 
-		switch(lv0)
+		switch(ring0)
 		{
 			case 1:
 				criRate += 0.2f;
@@ -211,7 +211,7 @@ public class csStat : MonoBehaviour {
 				break;
 		}
 
-		switch(lv2)
+		switch(ring1)
 		{
 			case 1:
 				criRate += 0.2f;
@@ -235,7 +235,7 @@ public class csStat : MonoBehaviour {
 				break;
 		}
 
-		switch(lv1)
+		switch(neck0)
 		{
 			case 1:
 				knockbackPwr += 1f;
@@ -260,7 +260,7 @@ public class csStat : MonoBehaviour {
 				break;
 		}
 
-		switch(lv3)
+		switch(neck1)
 		{
 			case 1:
 				knockbackPwr += 1f;

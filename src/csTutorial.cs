@@ -119,9 +119,9 @@ public class csTutorial : MonoBehaviour {
                 // Finds the NGUI toggle by its object name and fakes a click. Renaming
                 // "Strengthen", "Inventory" or "Infomation" in the scene makes Find return null
                 // here.
-                GameObject actGo = GameObject.Find("Strengthen");
-                UIToggle utggl = actGo.GetComponent<UIToggle>();
-                utggl.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                GameObject headStrengthenGo = GameObject.Find("Strengthen");
+                UIToggle headStrengthenToggle = headStrengthenGo.GetComponent<UIToggle>();
+                headStrengthenToggle.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                 tutNum++;
                 break;
             case 2:
@@ -160,9 +160,9 @@ public class csTutorial : MonoBehaviour {
             case 8:
                 actBtn.parent = right;
                 actBtn.localPosition = new Vector2(0, -168);
-                GameObject swGo = GameObject.Find("Inventory");
-                UIToggle swglt = swGo.GetComponent<UIToggle>();
-                swglt.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                GameObject magicInventoryGo = GameObject.Find("Inventory");
+                UIToggle magicInventoryToggle = magicInventoryGo.GetComponent<UIToggle>();
+                magicInventoryToggle.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                 tutNum++;
                 break;
             case 9:
@@ -188,9 +188,9 @@ public class csTutorial : MonoBehaviour {
             case 11:
                 actBtn.parent = right;
                 actBtn.localPosition = new Vector2(478, -434);
-                GameObject actGo1 = GameObject.Find("Strengthen");
-                UIToggle utggl1 = actGo1.GetComponent<UIToggle>();
-                utggl1.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                GameObject magicStrengthenGo = GameObject.Find("Strengthen");
+                UIToggle magicStrengthenToggle = magicStrengthenGo.GetComponent<UIToggle>();
+                magicStrengthenToggle.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                 tutNum++;
                 break;
             // Steps 12 to 15 each raise magic 1 by one level. Four taps add 4 levels, for example
@@ -242,9 +242,9 @@ public class csTutorial : MonoBehaviour {
             case 17:
                 actBtn.parent = right;
                 actBtn.localPosition = new Vector2(0, -200);
-                GameObject pfGo = GameObject.Find("Inventory");
-                UIToggle pfglt = pfGo.GetComponent<UIToggle>();
-                pfglt.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                GameObject powerInventoryGo = GameObject.Find("Inventory");
+                UIToggle powerInventoryToggle = powerInventoryGo.GetComponent<UIToggle>();
+                powerInventoryToggle.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                 tutNum++;
                 break;
             case 18:
@@ -268,9 +268,9 @@ public class csTutorial : MonoBehaviour {
             case 20:
                 actBtn.parent = right;
                 actBtn.localPosition = new Vector2(503, 0);
-                GameObject isgo = GameObject.Find("Infomation");
-                UIToggle islgt = isgo.GetComponent<UIToggle>();
-                islgt.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+                GameObject infoGo = GameObject.Find("Infomation");
+                UIToggle infoToggle = infoGo.GetComponent<UIToggle>();
+                infoToggle.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
                 tutNum++;
                 break;
             // tutNum stays 21 here. Continue case 21 moves on to the battle explanation.

@@ -220,8 +220,7 @@ public class csSkillManager : MonoBehaviour {
 			}
 		}
 		
-		Vector3 spawnVec = new Vector3();
-		spawnVec = csGameManager.Inst.playerSc.chTf.position;
+		Vector3 spawnVec = csGameManager.Inst.playerSc.chTf.position;
 		
 		// Line 0 gives y = -0.32 and line 4 gives y = -0.96, matching csSpawnManager.spawnYs.
 		spawnVec.y = (-0.16f) * maxi + -0.32f;

@@ -46,11 +46,10 @@ public class csSocial : MonoBehaviour {
 	/// The share text includes the current score and the stored highest score.
 	/// </summary>
 	string GetShareText(){
-		string outputStr = string.Empty;
 		int score = csGameManager.Inst.scoreSc.GetScore();
 		int highest = csData.Inst.GetInt(csWords.HIGHEST);
 		
-		outputStr = 
+		string outputStr = 
 			(Linguist.Inst.currentLanguage == LanguageUID.ENGLISH) ?
 			score.ToString() + " on #nonameknight3 My Best is " + highest.ToString() :
 			score.ToString() + " #노나메용사3 나의 최고 기록은 " + highest.ToString();

@@ -249,8 +249,7 @@ public class csStat : MonoBehaviour {
 				knockbackResist += 4f;
 				break;
 			case 5:
-				// Reuses the findGap constant (0.1) as the damage reduction amount.
-				reduceDmgRate += findGap;
+				reduceDmgRate += 0.1f;
 				break;
 			case 6:
 				csGaugeManager.Inst.SetDoubleSkillReducingRate();
@@ -274,7 +273,7 @@ public class csStat : MonoBehaviour {
 				knockbackResist += 4f;
 				break;
 			case 5:
-				reduceDmgRate += findGap;
+				reduceDmgRate += 0.1f;
 				break;
 			case 6:
 				csGaugeManager.Inst.SetDoubleSkillReducingRate();
